@@ -1,6 +1,5 @@
 namespace MP_CORELib
 {
-  using System;
   using System.Runtime.InteropServices;
 
   /// <summary>
