@@ -173,7 +173,7 @@ namespace MP_CORELib
       // FindConnectionPoint throws.
       guid = new System.Guid(new byte[] { 0xc5, 0xf6, 0xda, 0xbc, 0xa2, 0x8c, 0xea, 0x4e, 0xa2, 0x99, 0x45, 0xf0, 0xfe, 0x3, 0x65, 0xf5 });
       m_ConnectionPointContainer.FindConnectionPoint(ref guid, out pICP);
-      m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pICP;
+      m_ConnectionPoint = pICP;
       m_aEventSinkHelpers = new System.Collections.ArrayList();
     }
 
@@ -223,7 +223,7 @@ namespace MP_CORELib
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
           // Helpers subscribed to other events have this field null and are skipped.
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnStartJobDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnStartJobDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnStartJobDelegate != null && eventSinkHelper.m_OnStartJobDelegate.Equals(pDelegate))
           {
             // The helper leaves the list before Unadvise, so if Unadvise throws, it is already
             // gone from the list.
@@ -282,7 +282,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnErrorDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnErrorDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnErrorDelegate != null && eventSinkHelper.m_OnErrorDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -335,7 +335,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnPagePrintedDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnPagePrintedDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnPagePrintedDelegate != null && eventSinkHelper.m_OnPagePrintedDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -388,7 +388,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnAllPagesPrintedDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnAllPagesPrintedDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnAllPagesPrintedDelegate != null && eventSinkHelper.m_OnAllPagesPrintedDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -441,7 +441,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnProgressDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnProgressDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnProgressDelegate != null && eventSinkHelper.m_OnProgressDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -494,7 +494,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnPageReadyDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnPageReadyDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnPageReadyDelegate != null && eventSinkHelper.m_OnPageReadyDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -547,7 +547,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnCancelJobDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnCancelJobDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnCancelJobDelegate != null && eventSinkHelper.m_OnCancelJobDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -600,7 +600,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnUnloadDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnUnloadDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnUnloadDelegate != null && eventSinkHelper.m_OnUnloadDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -653,7 +653,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnRewindJobDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnRewindJobDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnRewindJobDelegate != null && eventSinkHelper.m_OnRewindJobDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -706,7 +706,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnSetDocNameDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnSetDocNameDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnSetDocNameDelegate != null && eventSinkHelper.m_OnSetDocNameDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -759,7 +759,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnChangePrinterDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnChangePrinterDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnChangePrinterDelegate != null && eventSinkHelper.m_OnChangePrinterDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -812,7 +812,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnAddRemovePrinterDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnAddRemovePrinterDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnAddRemovePrinterDelegate != null && eventSinkHelper.m_OnAddRemovePrinterDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -865,7 +865,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnSettingsAutoChangedDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnSettingsAutoChangedDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnSettingsAutoChangedDelegate != null && eventSinkHelper.m_OnSettingsAutoChangedDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
@@ -918,7 +918,7 @@ namespace MP_CORELib
         for (Index = 0; Index < Count; Index++)
         {
           eventSinkHelper = (_IMPEvents_SinkHelper)m_aEventSinkHelpers[Index];
-          if (((_IMPEvents_SinkHelper)eventSinkHelper).m_OnSettingChangedDelegate != null && ((_IMPEvents_SinkHelper)eventSinkHelper).m_OnSettingChangedDelegate.Equals(pDelegate))
+          if (eventSinkHelper.m_OnSettingChangedDelegate != null && eventSinkHelper.m_OnSettingChangedDelegate.Equals(pDelegate))
           {
             m_aEventSinkHelpers.RemoveAt(Index);
             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
